@@ -1,0 +1,9 @@
+namespace Plugin.NewPay
+{
+	public static class PluginContext
+	{
+		public static void Initialize()
+		{
+		}
+	}
+}
